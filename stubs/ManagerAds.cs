@@ -1,0 +1,19 @@
+// A stand-in for the AdMob interstitial service: it shows no ad, only counts and prints the requests.
+using UnityEngine;
+
+public class ManagerAds : MonoBehaviour
+{
+    public static ManagerAds managerAds;
+    public int requests { get; private set; }
+
+    private void Awake()
+    {
+        managerAds = this;
+    }
+
+    public void ShowAdmobFull()
+    {
+        requests++;
+        print("ShowAdmobFull: interstitial " + requests + " asked for; this stand-in shows no ad");
+    }
+}
