@@ -83,8 +83,9 @@ namespace UnityEngine
 
     public static class Application
     {
-        // The scene last asked for; the host does the load, see EngineLoop.Clear.
-        public static string loadedLevelName { get; private set; }
+        // The scene that LoadLevel last asked for, until EngineLoop.Clear drops the running scene;
+        // the host does the load.
+        public static string loadedLevelName;
 
         public static void LoadLevel(string name) { loadedLevelName = name; }
     }
@@ -167,9 +168,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Drops the running scene's behaviours and queued calls, as loading a scene does.</summary>
+        /// <summary>Drops the running scene's behaviours, queued calls and asked-for load, as loading a scene does.</summary>
         public static void Clear()
         {
+            Application.loadedLevelName = null;
             behaviours.Clear();
             started.Clear();
             calls.Clear();
