@@ -14,6 +14,6 @@ public class ManagerAds : MonoBehaviour
     public void ShowAdmobFull()
     {
         requests++;
-        print("ShowAdmobFull: interstitial " + requests + " asked for; this stand-in shows no ad");
+        print("ShowAdmobFull: no ad shown, request " + requests);
     }
 }

@@ -1,7 +1,7 @@
-// The start: builds the scene GameScenes as the Unity editor would wire it, does the host's part
-// (frames, clicks, scene loads) and plays it from typed commands, one a line.
+// The start: builds the scene GameScenes as the Unity editor would wire it and plays it from typed commands.
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -10,7 +10,7 @@ public static class GameScene
     const float FrameTime = 0.1f;
     static string loaded = "GameScenes";
 
-    /// <summary>Drops the running scene, builds GameScenes afresh and runs its first frame.</summary>
+    // Drops the running scene, builds GameScenes afresh and runs its first frame.
     public static void Build()
     {
         EngineLoop.Clear();
@@ -23,48 +23,36 @@ public static class GameScene
         if (ManagerAds.managerAds == null) // kept across scene loads
             new GameObject("ManagerAds").AddComponent<ManagerAds>();
 
-        var topbar = Make<Topbar>("Topbar");
-        topbar.Score = Make<Text>("Score");
-        topbar.BestScore = Make<Text>("BestScore");
-        topbar.Time = Make<Text>("Time");
-
+        Wire(Make<Topbar>("Topbar"));
         var board = Make<GameBoard>("GameBoard");
         board.gameObject.AddComponent<Animator>();
-        board.ImgPause = new Sprite { name = "ImgPause" };
-        board.ImgGameOver = new Sprite { name = "ImgGameOver" };
-        board.ImgLevelComlete = new Sprite { name = "ImgLevelComlete" };
-        board.SoundOn = new Sprite { name = "SoundOn" };
-        board.SoundOff = new Sprite { name = "SoundOff" };
-        board.ButtonMenu = Make<Button>("ButtonMenu");
-        board.ButtonRestart = Make<Button>("ButtonRestart");
-        board.ButtonResume = Make<Button>("ButtonResume");
-        board.NextLevel = Make<Button>("NextLevel");
-        board.ButtonSound = Make<Button>("ButtonSound");
+        Wire(board);
         board.ButtonSound.gameObject.AddComponent<Image>().sprite = board.SoundOn;
-        board.ButtonPause = Make<Button>("ButtonPause");
-        board.Score = Make<Text>("Score");
-        board.Best = Make<Text>("Best");
-        board.Title = Make<Image>("Title");
-        board.NewBestImg = new GameObject("NewBestImg");
-        board.LevelComlete = new GameObject("LevelComlete");
-        board.Gameover = new GameObject("Gameover");
-        board.Pause = new GameObject("Pause");
-        board.GameInfor = new GameObject("GameInfor");
-        board.Contain = new GameObject("Contain");
 
         EngineLoop.Frame(0);
     }
 
-    /// <summary>Runs the given seconds of frames.</summary>
     public static void Wait(float seconds)
     {
         for (var frame = 0; frame < Math.Round(seconds / FrameTime); frame++)
             EngineLoop.Frame(FrameTime);
     }
 
-    static T Make<T>(string name) where T : Component, new()
+    public static T Make<T>(string name) where T : Component, new()
     {
         return new GameObject(name).AddComponent<T>();
+    }
+
+    // Fills a script's public fields as the inspector does, each with an object of the field's name.
+    static void Wire(MonoBehaviour script)
+    {
+        foreach (var field in script.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+            if (field.FieldType == typeof(GameObject))
+                field.SetValue(script, new GameObject(field.Name));
+            else if (field.FieldType == typeof(Sprite))
+                field.SetValue(script, new Sprite { name = field.Name });
+            else if (field.FieldType.IsSubclassOf(typeof(Component)))
+                field.SetValue(script, typeof(GameScene).GetMethod(nameof(Make)).MakeGenericMethod(field.FieldType).Invoke(null, new object[] { field.Name }));
     }
 
     public static void Main()
@@ -75,7 +63,7 @@ public static class GameScene
         {
             if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
             {
-                Console.WriteLine("can't read: " + line);
+                Console.WriteLine("can't read: " + line + (loaded == "Home" ? " (in Home only pref works)" : ""));
                 continue;
             }
             var scene = Application.loadedLevelName;
@@ -95,8 +83,8 @@ public static class GameScene
             PlayerPrefs.SetInt(words[1], value);
             Application.LoadLevel("GameScenes");
         }
-        else if (loaded == "Home" && words.Length > 0)
-            Console.WriteLine("Home is not part of this code: only pref starts GameScenes again");
+        else if (loaded == "Home")
+            return false;
         else if (words.Length != 2)
             return false;
         else if (words[0] == "click" && typeof(GameBoard).GetField(words[1])?.GetValue(GameBoard.Instance) is Button button)
@@ -117,21 +105,24 @@ public static class GameScene
         return true;
     }
 
-    /// <summary>One line of what the screen shows.</summary>
-    static string Screen()
+    // The names of the board's panels and buttons that are shown.
+    public static string Shown()
     {
-        var saved = $"timeScale {Time.timeScale} | ads {ManagerAds.managerAds.requests} | saved Level {PlayerPrefs.GetInt("Level")}"
-            + $" NumTypeBall {PlayerPrefs.GetInt("NumTypeBall")} | loaded {loaded}";
-        if (loaded == "Home")
-            return "Home (not part of this code) | " + saved;
         var board = GameBoard.Instance;
-        var shown = new[] { board.Contain, board.LevelComlete, board.Gameover, board.Pause, board.GameInfor }
+        return string.Join(" ", new[] { board.Contain, board.LevelComlete, board.Gameover, board.Pause, board.GameInfor }
             .Concat(new[] { board.ButtonMenu, board.ButtonRestart, board.ButtonResume, board.NextLevel, board.ButtonSound, board.ButtonPause }
                 .Select(button => button.gameObject))
-            .Where(gameObject => gameObject.activeSelf).Select(gameObject => gameObject.name);
-        return $"clock {Topbar.Ins.Time.text} best {Topbar.Ins.BestScore.text} | shown {string.Join(" ", shown)}"
-            + $" | title {board.Title.sprite?.name} | score {board.Score.text} best {board.Best.text}"
+            .Where(gameObject => gameObject.activeSelf).Select(gameObject => gameObject.name));
+    }
+
+    static string Screen()
+    {
+        var board = GameBoard.Instance;
+        return (loaded == "Home" ? "Home (not part of this code)" : $"clock {Topbar.Ins.Time.text} best {Topbar.Ins.BestScore.text}"
+            + $" | shown {Shown()} | title {board.Title.sprite?.name} | score {board.Score.text} best {board.Best.text}"
             + $" | board {board.GetComponent<Animator>().playing} manager {ManagerController.Instance.GetComponent<Animator>().playing}"
-            + $" | sound {board.ButtonSound.GetComponent<Image>().sprite.name} volume {AudioListener.volume} | " + saved;
+            + $" | sound {board.ButtonSound.GetComponent<Image>().sprite.name} volume {AudioListener.volume}")
+            + $" | timeScale {Time.timeScale} | ads {ManagerAds.managerAds.requests} | saved Level {PlayerPrefs.GetInt("Level")}"
+            + $" NumTypeBall {PlayerPrefs.GetInt("NumTypeBall")} | loaded {loaded}";
     }
 }
