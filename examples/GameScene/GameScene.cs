@@ -83,9 +83,7 @@ public static class GameScene
             PlayerPrefs.SetInt(words[1], value);
             Application.LoadLevel("GameScenes");
         }
-        else if (loaded == "Home")
-            return false;
-        else if (words.Length != 2)
+        else if (loaded == "Home" || words.Length != 2)
             return false;
         else if (words[0] == "click" && typeof(GameBoard).GetField(words[1])?.GetValue(GameBoard.Instance) is Button button)
         {
