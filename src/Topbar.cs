@@ -54,6 +54,7 @@ public class Topbar : MonoBehaviour
         if (TypePlay == (int) PlayTypes.Map && _time < 0)
         {
             GameBoard.Instance.ShowGameOver();
+            enabled = false;
         }
     }
 

@@ -1,4 +1,4 @@
-// A stand-in for the AdMob interstitial service: it shows no ad, only counts and prints the requests.
+// A stand-in for the AdMob interstitial service: it shows no ad, only counts the requests.
 using UnityEngine;
 
 public class ManagerAds : MonoBehaviour
@@ -14,6 +14,5 @@ public class ManagerAds : MonoBehaviour
     public void ShowAdmobFull()
     {
         requests++;
-        print("ShowAdmobFull: no ad shown, request " + requests);
     }
 }

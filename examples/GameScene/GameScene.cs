@@ -63,7 +63,7 @@ public static class GameScene
         {
             if (!Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries)))
             {
-                Console.WriteLine("can't read: " + line + (loaded == "Home" ? " (in Home only pref works)" : ""));
+                Console.WriteLine("can't read: " + line);
                 continue;
             }
             var scene = Application.loadedLevelName;

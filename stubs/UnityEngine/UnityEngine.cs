@@ -39,6 +39,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
+        public bool enabled = true;
         public static void print(object message) => Console.WriteLine(message);
         public void Invoke(string methodName, float time) => EngineLoop.Queue(this, methodName, time, 0);
         public void InvokeRepeating(string methodName, float time, float repeatRate) => EngineLoop.Queue(this, methodName, time, repeatRate);
@@ -94,7 +95,7 @@ namespace UnityEngine
     }
 
     // Not in Unity: Awake runs when a behaviour is added; a Frame runs Start before a behaviour's first
-    // Update, Update, then lets scaled time pass and makes the Invoke calls that fall due.
+    // Update, Update if enabled, then lets scaled time pass and makes the Invoke calls that fall due.
     public static class EngineLoop
     {
         static readonly List<MonoBehaviour> behaviours = new();
@@ -120,7 +121,7 @@ namespace UnityEngine
             var running = behaviours.ToArray();
             foreach (var behaviour in running.Where(started.Add))
                 Send(behaviour, "Start");
-            foreach (var behaviour in running)
+            foreach (var behaviour in running.Where(behaviour => behaviour.enabled))
                 Send(behaviour, "Update");
 
             now += (decimal)(seconds * Time.timeScale);

@@ -65,6 +65,10 @@ public class SceneTests
         Assert.Equal(("00:00", null), (Clock, Manager));
         GameScene.Wait(2.1f);
         Assert.True(board.Gameover.activeSelf);
+        Key(KeyCode.P);
+        board.ButtonResume.onClick.Invoke();
+        GameScene.Wait(1);
+        Assert.Equal(1, Ads);
     }
 
     [Fact]
