@@ -23,7 +23,7 @@ public class GameBoard : MonoBehaviour
     public Image Title;
     public GameObject LevelComlete,Gameover, Pause,GameInfor, Contain;
 
-    private bool isVolum = false;
+    private bool isMuted = false;
 
     private void Awake()
     {
@@ -36,7 +36,7 @@ public class GameBoard : MonoBehaviour
         ButtonRestart.onClick.AddListener(ButtonRestartClick);
         ButtonResume.onClick.AddListener(ButtonResumeClick);
         NextLevel.onClick.AddListener(ButtonNextLevelClick);
-        ButtonSound.onClick.AddListener(ButtonSoundlick);
+        ButtonSound.onClick.AddListener(ButtonSoundClick);
         ButtonPause.onClick.AddListener(ButtonPauseClick);
 
         ResetButton();
@@ -123,20 +123,19 @@ public class GameBoard : MonoBehaviour
         }
     }
 
-    void ButtonSoundlick()
+    void ButtonSoundClick()
     {
-        // isVolum true means muted; both pause and volume are set so sounds stay silent either
-        // way.
-        if (isVolum == false)
+        // Both pause and volume are set so sounds stay silent either way.
+        if (isMuted == false)
         {
-            isVolum = true;
+            isMuted = true;
             AudioListener.pause = true;
             AudioListener.volume = 0;
             ButtonSound.GetComponent<Image>().sprite = SoundOff;
         }
         else
         {
-            isVolum = false;
+            isMuted = false;
             AudioListener.pause = false;
             AudioListener.volume = 1;
             ButtonSound.GetComponent<Image>().sprite = SoundOn;
