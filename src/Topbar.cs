@@ -23,11 +23,9 @@ public class Topbar : MonoBehaviour
     void Start()
     {
         _defaultTime = 180;
-        // With no saved mode the default 2 selects Map, so a fresh install starts in the countdown
-        // mode.
-        TypePlay = PlayerPrefs.GetInt("TypePlay", 2);
-        int bestScore = ManagerController.Instance.GetBestScore();
-        BestScore.text = bestScore.ToString();
+        // With no saved mode the default is Map, so a fresh install starts in the countdown mode.
+        TypePlay = PlayerPrefs.GetInt("TypePlay", (int) PlayTypes.Map);
+        BestScore.text = ManagerController.Instance.GetBestScore().ToString();
         // Called by name as a string, so renaming CountTime silently stops the clock; first tick
         // after one second.
         InvokeRepeating("CountTime", 1f, 1f);
